@@ -1,0 +1,11 @@
+namespace ObsaLia.Models.NonDBModels
+{
+    public class SendStatementEmailRequest
+    {
+        /// <summary>
+        /// The client whose statement is emailed.
+        /// </summary>
+        public int ClientId { get; set; }
+        public int UserId { get; set; }
+    }
+}
