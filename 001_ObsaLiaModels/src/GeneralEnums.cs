@@ -525,3 +525,9 @@ public enum SubscriptionStatus
     Suspended = 3,
     Pending = 4
 }
+
+public enum MoneyDirection
+{
+    Debit = 1,
+    Credit = 2
+}

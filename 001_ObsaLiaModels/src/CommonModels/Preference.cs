@@ -83,8 +83,7 @@ public class Preference
     /// on its own by IsBatchPrefill, so a mode is never both auto and prefill.
     /// </summary>
     public bool IsAutoBatchAllocation =>
-        BatchAllocationMode is BatchAllocationMode.Auto
-                             or BatchAllocationMode.ExpiryTracking;
+        BatchAllocationMode == BatchAllocationMode.AutoAtSave;
     public bool IsBatchPrefill =>
         BatchAllocationMode == BatchAllocationMode.AutoPrefill;
 

@@ -1,5 +1,5 @@
 namespace ObsaLia.Models.NonDBModels
 {
     /// <summary>نمایندهٔ یک ستون در قالب اکسل ایمپورت.</summary>
-    public record ImportFieldDefinition(string Key, string Label, bool IsRequired);
+    public record ImportFieldDefinition(string Key, string Label, bool IsRequired = false);
 }

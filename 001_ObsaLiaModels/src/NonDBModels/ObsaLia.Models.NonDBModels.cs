@@ -663,15 +663,15 @@ namespace ObsaLia.Models.NonDBModels
         /// </summary>
         public static readonly List<ImportFieldDefinition> Fields = new()
     {
-        new ImportFieldDefinition("ItemCode",               "Item Code",           Required: true),
-        new ImportFieldDefinition("ItemName",               "Item Name",           Required: true),
+        new ImportFieldDefinition("ItemCode",               "Item Code",           IsRequired: true),
+        new ImportFieldDefinition("ItemName",               "Item Name",           IsRequired: true),
         new ImportFieldDefinition("Description",            "Description"),
         new ImportFieldDefinition("ItemCategoryName",       "Category"),
         new ImportFieldDefinition("ItemSubCategoryName",    "Sub Category"),
         new ImportFieldDefinition("ItemTypeName",           "Item Type (Service/Inventory/InventoryAssembly)"),
         new ImportFieldDefinition("Barcode",                "Barcode"),
-        new ImportFieldDefinition("BaseUnitCode",           "Base Unit",           Required: true),
-        new ImportFieldDefinition("BaseSellPrice",          "Sell Price",        Required: true),
+        new ImportFieldDefinition("BaseUnitCode",           "Base Unit",           IsRequired: true),
+        new ImportFieldDefinition("BaseSellPrice",          "Sell Price",        IsRequired: true),
         new ImportFieldDefinition("BaseCostPrice",          "Cost Price"),
         new ImportFieldDefinition("TrackingMethod",         "Tracking Method (Normal/BatchWise)"),
         new ImportFieldDefinition("DefaultExpiryDayCount",  "Default Expiry Days"),

@@ -1,4 +1,3 @@
-using ObsaLia.Models.Common;
 using ObsaLia.Models.UserModels;
 using System.Globalization;
 

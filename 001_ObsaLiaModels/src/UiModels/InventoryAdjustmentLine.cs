@@ -1,4 +1,3 @@
-using ObsaLia.Models.Common;
 using ObsaLia.Models.MasterModels;
 
 namespace ObsaLia.Models.UiModels

@@ -1,4 +1,3 @@
-using ObsaLia.Models.Common;
 
 namespace ObsaLia.Models.VanSaleModels
 {

@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using ObsaLia.Models.Enums;
 
 namespace ObsaLia.Models.TransModels.SalesModels
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ObsaLia.Models.Enums;
 
 namespace ObsaLia.Models.TransModels.SalesModels
 {

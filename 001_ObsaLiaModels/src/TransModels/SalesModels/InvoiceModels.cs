@@ -1,5 +1,4 @@
 using ObsaLia.Models.EInvoicingModels;
-using ObsaLia.Models.Enums;
 using ObsaLia.Models.MasterModels;
 using ObsaLia.Models.NonDBModels;
 

@@ -1,4 +1,3 @@
-using ObsaLia.Models.Enums;
 using ObsaLia.Models.MasterModels;
 using ObsaLia.Models.NonDBModels;
 
