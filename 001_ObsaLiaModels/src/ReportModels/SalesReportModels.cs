@@ -185,3 +185,19 @@ public class PaymentReceivedRow
     public decimal Unused { get; set; }
     public string? Note { get; set; }
 }
+
+/// <summary>One day (or period) of sales: gross, discount, net of discount, tax, returns and net sales.</summary>
+public class SalesSummaryRow
+{
+    public DateTime PeriodStart { get; set; }
+    public int InvoiceCount { get; set; }
+    public decimal GrossSales { get; set; }
+    public decimal Discount { get; set; }
+    /// <summary>GrossSales less Discount, excluding tax.</summary>
+    public decimal Sales { get; set; }
+    public decimal Tax { get; set; }
+    public decimal SalesWithTax { get; set; }
+    public decimal Returns { get; set; }
+    /// <summary>Sales less Returns, excluding tax.</summary>
+    public decimal NetSales { get; set; }
+}

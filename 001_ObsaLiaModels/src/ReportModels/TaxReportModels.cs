@@ -51,3 +51,16 @@ public class TaxDetailRow
     /// <summary>TaxableAmount + TaxAmount.</summary>
     public decimal TotalAmount { get; set; }
 }
+
+/// <summary>One tax code's totals over a date range: the documents, taxable amount and tax.</summary>
+public class TaxSummaryRow
+{
+    public string TaxName { get; set; } = "";
+    public decimal TaxRate { get; set; }
+    public string Category { get; set; } = "";
+    public int DocumentCount { get; set; }
+    public decimal TaxableAmount { get; set; }
+    public decimal TaxAmount { get; set; }
+    /// <summary>TaxableAmount + TaxAmount.</summary>
+    public decimal TotalAmount { get; set; }
+}

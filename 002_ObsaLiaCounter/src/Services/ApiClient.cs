@@ -48,7 +48,7 @@ public class ApiClient
     public Task<ApiResponse<T>?> GetAsync<T>(string url, CancellationToken token = default)
         => SendAsync<T>(() => _http.GetAsync(url, token), token);
 
-    public Task<ApiResponse<T>?> PostAsync<T>(string url, object body, CancellationToken token = default)
+    public Task<ApiResponse<T>?> PostAsync<T>(string url, object? body = null, CancellationToken token = default)
         => SendAsync<T>(() => _http.PostAsJsonAsync(url, body, Json, token), token);
 
     /// <summary>

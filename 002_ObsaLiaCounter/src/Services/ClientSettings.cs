@@ -6,15 +6,6 @@ using System.Text;
 
 namespace ObsaLia.Counter.Services
 {
-    // Billing (counter) print options.
-    public enum PrintMode
-    {
-        None,
-        Html,
-        Crystal,
-        Rdlc
-    }
-
     // One printer slot (3 per counter): a title, the format it prints, the Windows printer name
     // (empty = the computer's default printer), the number of copies, and the report. A slot whose
     // format is None is OFF.

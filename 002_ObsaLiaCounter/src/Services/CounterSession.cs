@@ -1,6 +1,5 @@
 using ObsaLia.Models.CommonModels;
 using ObsaLia.Models.CounterModels;
-using ObsaLia.Models.DesktopModels;
 using ObsaLia.Models.MasterModels;
 using ObsaLia.Models.NonDBModels;
 

@@ -254,8 +254,8 @@ public static class InvoiceDataSet
         // whitespace-only tax number counts as none.
         return inv.EInvoiceType switch
         {
-            eInvoiceType.Standard => true,
-            eInvoiceType.Simplified => false,
+            eInvoiceType.B2B => true,
+            eInvoiceType.B2C => false,
             _ => !string.IsNullOrWhiteSpace(inv.CustomerTaxNumber ?? customer?.VatRegNo)
         };
     }

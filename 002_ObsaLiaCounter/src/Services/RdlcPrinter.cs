@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows;
 using ObsaLia.Counter.Views;
 using Microsoft.Reporting.NETCore;

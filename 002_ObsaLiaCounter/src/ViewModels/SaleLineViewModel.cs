@@ -91,7 +91,7 @@ public class SaleLineViewModel : ObservableObject
         get => Line.LineDiscountAmount;
         set
         {
-            Line.RowDiscountType = DiscountType.Fixed;
+            Line.RowDiscountType = DiscountType.Amount;
             Line.LineDiscountAmount = System.Math.Max(0, value);
             // Zeroing the per-unit list discount stops ScalePriceListDiscount and ApplyPrice from
             // overwriting the cashier's amount later.
@@ -171,7 +171,7 @@ public class SaleLineViewModel : ObservableObject
         Line.PriceListDiscountPerUnit = resolved.DiscountPerUnit;
         if (resolved.DiscountPerUnit > 0)
         {
-            Line.RowDiscountType = DiscountType.Fixed;
+            Line.RowDiscountType = DiscountType.Amount;
             // For example, a 0.50 list discount with Qty 3 gives a row discount of 1.50, rounded
             // to 4 places.
             Line.LineDiscountAmount = decimal.Round(resolved.DiscountPerUnit * Line.Qty, 4);

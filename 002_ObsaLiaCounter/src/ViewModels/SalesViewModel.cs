@@ -248,7 +248,7 @@ public class SalesViewModel : ObservableObject
     {
         var prefs = _session.Preference;
         var lines = Lines.Select(l => l.Line).ToList();
-        var docType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Flat;
+        var docType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Amount;
         var totals = FiscalUiCalculationEngine.RecomputeUiTotals(
             lines, docType, BillDiscount,
             prefs.QtyDecimalPlaces, prefs.RateDecimalPlaces, prefs.AmountDecimalPlaces, 0m);
@@ -257,7 +257,7 @@ public class SalesViewModel : ObservableObject
         // amount on the bill (RoundOffAmount) and the grand total lands on that
         // whole number. Off when the company keeps exact precision.
         decimal roundOff = 0;
-        if (prefs.EnableRoundOff && prefs.RoundOffMode == RoundOffMode.WholeNumber)
+        if (prefs.EnableRoundOff && prefs.RoundOffMode == RoundOffMode.AutoFill)
         {
             // Example: taxable 99.60 plus tax 0.65 is 100.25, which rounds to 100, so roundOff is
             // -0.25; 100.50 rounds away from zero to 101, giving +0.50.
@@ -329,10 +329,10 @@ public class SalesViewModel : ObservableObject
             ExchangeRate = 1m,
             Note = Note,
             RefNumber = RefNumber,
-            DocumentDiscountType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Flat,
+            DocumentDiscountType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Amount,
             DocumentDiscountValue = BillDiscount,
             RoundOffAmount = RoundOff,
-            Status = InvoiceStatus.Confirmed,
+            Status = InvoiceStatus.Open,
             Details = Lines.Select(l => new InvoiceDetail
             {
                 LineNo = l.LineNo,
@@ -378,10 +378,10 @@ public class SalesViewModel : ObservableObject
             ExchangeRate = 1m,
             Note = Note,
             RefNumber = RefNumber,
-            DocumentDiscountType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Flat,
+            DocumentDiscountType = BillDiscountIsPercent ? DiscountType.Percentage : DiscountType.Amount,
             DocumentDiscountValue = BillDiscount,
             RoundOffAmount = RoundOff,
-            Status = EstimateStatus.Confirmed,
+            Status = EstimateStatus.Sent,
             Details = Lines.Select(l => new EstimateDetail
             {
                 LineNo = l.LineNo,

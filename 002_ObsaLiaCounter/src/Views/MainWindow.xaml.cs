@@ -84,7 +84,7 @@ public partial class MainWindow : Window
     private void UpdateHeader()
     {
         CompanyText.Text = _session.Login.CompanyName;
-        CounterText.Text = $"{_session.Branch?.BranchName} · {_session.Warehouse?.Name} · {_session.Login.UserName}";
+        CounterText.Text = $"{_session.Branch?.BranchName} · {_session.Warehouse?.WarehouseName} · {_session.Login.UserName}";
         DataText.Text = $"{_session.Data.Items.Count:N0} items · {_session.Data.Customers.Count:N0} customers · " +
                         $"loaded {_session.Data.LoadedAtUtc.ToLocalTime():HH:mm}";
     }

@@ -468,8 +468,8 @@ namespace ObsaLia.Counter.Views
             var invoice = new ObsaLia.Models.TransModels.SalesModels.InvoiceMaster
             {
                 Id = 1, VchNo = 1, FullVchNo = "INV-0001", VchDateTime = DateTime.Now,
-                InvoiceMode = ObsaLia.Models.InvoiceMode.Standard,
-                EInvoiceType = ObsaLia.Models.eInvoiceType.StandardInvoice,
+                InvoiceMode = ObsaLia.Models.InvoiceMode.Cash,
+                EInvoiceType = ObsaLia.Models.eInvoiceType.B2B,
                 PayModeName = "Bank Transfer", BranchName = "Main Branch", WarehouseName = "Main Store",
                 CustomerCode = "C0001", CustomerName = "Al Noor Trading Co.",
                 CustomerTaxNumber = "310987654300003",

@@ -155,6 +155,6 @@ public partial class TodaySalesWindow : Window
     /// <summary>One sale row for display.</summary>
     public record SaleRow(CounterInvoiceRow Row)
     {
-        public bool IsCancelled => Row.Status is InvoiceStatus.Cancelled or InvoiceStatus.Deleted;
+        public bool IsCancelled => Row.Status is InvoiceStatus.Cancelled or InvoiceStatus.Void;
     }
 }

@@ -88,7 +88,7 @@ public static class FiscalUiCalculationEngine
         // dividing by zero.
         if (docDiscountValue > 0 && totalLineWiseDisc > 0)
         {
-            if (docDiscountType == DiscountType.Flat)
+            if (docDiscountType == DiscountType.Amount)
             {
                 // A flat invoice discount is capped at the discounted subtotal so no line goes
                 // negative in total.
@@ -297,7 +297,7 @@ public static class FiscalUiCalculationEngine
         // Stage 2: Document Level Discount
         if (docDiscountValue > 0 && totalWeightedGross > 0)
         {
-            if (docDiscountType == DiscountType.Flat)
+            if (docDiscountType == DiscountType.Amount)
             {
                 if (docDiscountValue > totalWeightedGross)
                 {
