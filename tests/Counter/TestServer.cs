@@ -1,10 +1,12 @@
+extern alias server;
+
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using ObsaLia.Counter.Services;
 using ObsaLia.Models.NonDBModels;
-using ObsaLia.Server;
+using server::ObsaLia.Server;
 
 namespace ObsaLia.Tests.Counter;
 
