@@ -3,6 +3,8 @@
 // answers every URL the counter calls, in the ApiResponse<T> envelope, working each answer out from
 // what it holds and is sent. Start it with
 //   dotnet run --project stubs/ObsaLiaServer -- --urls http://127.0.0.1:5117
+using System.Text.Json;
+using System.Text.Json.Serialization;
 using ObsaLia.Models.CounterModels;
 using ObsaLia.Models.NonDBModels;
 using ObsaLia.Models.PosModels;
@@ -18,8 +20,11 @@ namespace ObsaLia.Server
 
         public static IResult Ok<T>(T data) => Results.Json(new ApiResponse<T> { Success = true, Data = data });
 
+        /// <summary>A refusal carries no data at all, so it reads as a failure whatever type the caller expects.</summary>
         public static IResult Fail(string message, int status = StatusCodes.Status400BadRequest) =>
-            Results.Json(new ApiResponse<object> { Success = false, Message = message }, statusCode: status);
+            Results.Json(new ApiResponse<object> { Success = false, Message = message }, FailureJson, statusCode: status);
+
+        private static readonly JsonSerializerOptions FailureJson = new(JsonSerializerDefaults.Web) { DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingNull };
 
         private static IResult Answer<T>((T? Data, string? Error) answer) => answer.Error is null ? Ok(answer.Data) : Fail(answer.Error);
 
