@@ -63,7 +63,7 @@ public partial class Store
             BranchName = Data.Branches.FirstOrDefault(b => b.BranchId == doc.BranchId)?.BranchName,
             WarehouseName = Data.Branches.SelectMany(b => b.Warehouses).FirstOrDefault(w => w.Id == warehouseId)?.WarehouseName,
             CustomerName = doc.CustomerName, CustomerCode = doc.CustomerCode, CustomerTaxNumber = customer?.VatRegNo, CustomerBillAddress = customer?.BillAddress,
-            SalesmanName = doc.SalesmanName, CurrencyCode = Data.Currencies.FirstOrDefault(c => c.IsBaseCurrency)?.CurrencyCode,
+            SalesmanName = doc.SalesmanName, CurrencyCode = BaseCurrencyCode,
             Details = doc.Details.Select(d => new InvoiceDetail
             {
                 Id = d.Id, LineNo = d.LineNo, ItemId = d.ItemId, ItemCode = d.ItemCode, ItemName = d.ItemName, Description = d.Description, UnitId = d.UnitId,

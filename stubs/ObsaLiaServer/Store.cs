@@ -242,14 +242,26 @@ public partial class Store(Seed data)
         ? new() { Id = r.Id, FullVchNo = r.FullVchNo, VchNo = r.VchNo, VchDateTime = r.VchDateTime, TotalAmountWithTax = r.TotalAmountWithTax, IsDuplicate = true }
         : null;
 
-    private void Name<TDetail>(ICustomerItemTransactionMaster<TDetail> doc, Session session) where TDetail : IItemLine
+    /// <summary>Numbers a document in its branch's own series and fills in who it is for and who made it.</summary>
+    private void Stamp<TDetail>(ICustomerItemTransactionMaster<TDetail> doc, Session session, AllowedBranchAccess branch, int vchTypeId, string series, int number)
+        where TDetail : IItemLine
     {
+        (doc.VchTypeId, doc.VchNo, doc.FullVchNo) = (vchTypeId, number, $"{branch.BranchCode}-{series}-{number:D5}");
         var customer = Customer(doc.CustomerId)!;
         (doc.CustomerName, doc.CustomerCode) = (customer.ClientName, customer.ClientCode);
         doc.SalesmanName = Data.Salesmen.FirstOrDefault(s => s.Id == doc.SalesManId)?.Name!;
         doc.UserIdAdd = session.UserId;
         if (doc.VchDateTime == default) doc.VchDateTime = DateTime.Now;
     }
+
+    private string? BaseCurrencyCode => Data.Currencies.FirstOrDefault(c => c.IsBaseCurrency)?.CurrencyCode;
+
+    /// <summary>The answer to a posted invoice or estimate, kept for a retry of the same request.</summary>
+    private CounterPostResult Remember<TDetail>(Guid requestId, ITransactionMaster<TDetail> doc) where TDetail : IFinancialLine =>
+        _posted[requestId] = new CounterPostResult
+        {
+            Id = doc.Id, FullVchNo = doc.FullVchNo, VchNo = doc.VchNo, VchDateTime = doc.VchDateTime, TotalAmountWithTax = doc.TotalAmountWithTax,
+        };
 
     public (CounterPostResult?, string?) PostInvoice(Session session, CounterInvoiceRequest request)
     {
@@ -273,29 +285,20 @@ public partial class Store(Seed data)
             return (null, $"Not enough stock of {shortItem.Item.ItemName}: {StockOf(warehouse.Id, shortItem.Item.ItemId):0.###} in hand.");
 
         Work(invoice);
-        Name(invoice, session);
+        Stamp(invoice, session, branch, 12, "INV", Data.Preference.FirstInvoiceNumber + Invoices.Count(i => i.BranchId == branch.BranchId));
         invoice.Id = Invoices.Count + 1;
-        invoice.VchTypeId = 12;
-        invoice.VchNo = Data.Preference.FirstInvoiceNumber + Invoices.Count(i => i.BranchId == branch.BranchId);
-        invoice.FullVchNo = $"{branch.BranchCode}-INV-{invoice.VchNo:D5}";
         invoice.Status = InvoiceStatus.Open;
         invoice.PaymentStatus = invoice.InvoiceMode == InvoiceMode.Cash ? PaymentStatus.Paid : PaymentStatus.UnPaid;
         (invoice.BranchName, invoice.WarehouseName) = (branch.BranchName, warehouse.WarehouseName);
         invoice.CustomerTaxNumber = customer.VatRegNo;
         invoice.CustomerBillAddress = customer.BillAddress;
         invoice.PayModeName = Data.PaymentModes.FirstOrDefault(m => m.Id == invoice.PayModeId)?.ModeName;
-        invoice.CurrencyCode = Data.Currencies.FirstOrDefault(c => c.IsBaseCurrency)?.CurrencyCode;
+        invoice.CurrencyCode = BaseCurrencyCode;
         invoice.CreatedAt = DateTime.Now;
         foreach (var d in invoice.Details) (d.InvoiceId, d.WarehouseId) = (invoice.Id, warehouse.Id);
         foreach (var (item, baseQty) in taken) _stock[(warehouse.Id, item.ItemId)] = StockOf(warehouse.Id, item.ItemId) - baseQty;
         Invoices.Add(invoice);
-
-        var result = new CounterPostResult
-        {
-            Id = invoice.Id, FullVchNo = invoice.FullVchNo, VchNo = invoice.VchNo, VchDateTime = invoice.VchDateTime, TotalAmountWithTax = invoice.TotalAmountWithTax,
-        };
-        _posted[request.RequestId] = result;
-        return (result, null);
+        return (Remember(request.RequestId, invoice), null);
     }
 
     public (CounterPostResult?, string?) PostEstimate(Session session, CounterEstimateRequest request)
@@ -306,24 +309,15 @@ public partial class Store(Seed data)
         if (CheckLines(estimate) is { } error) return (null, error);
 
         Work(estimate);
-        Name(estimate, session);
+        Stamp(estimate, session, branch, 11, "EST", Data.Preference.FirstEstimateNumber + Estimates.Count(e => e.BranchId == branch.BranchId));
         estimate.Id = Estimates.Count + 1;
-        estimate.VchTypeId = 11;
-        estimate.VchNo = Data.Preference.FirstEstimateNumber + Estimates.Count(e => e.BranchId == branch.BranchId);
-        estimate.FullVchNo = $"{branch.BranchCode}-EST-{estimate.VchNo:D5}";
         estimate.BranchName = branch.BranchName;
-        estimate.CurrencyCode = Data.Currencies.FirstOrDefault(c => c.IsBaseCurrency)?.CurrencyCode;
+        estimate.CurrencyCode = BaseCurrencyCode;
         if (estimate.ExpiryDate == default) estimate.ExpiryDate = estimate.VchDateTime.Date.AddDays(15);
         estimate.CreatedAt = DateTime.Now;
         foreach (var d in estimate.Details) d.EstimateId = estimate.Id;
         Estimates.Add(estimate);
-
-        var result = new CounterPostResult
-        {
-            Id = estimate.Id, FullVchNo = estimate.FullVchNo, VchNo = estimate.VchNo, VchDateTime = estimate.VchDateTime, TotalAmountWithTax = estimate.TotalAmountWithTax,
-        };
-        _posted[request.RequestId] = result;
-        return (result, null);
+        return (Remember(request.RequestId, estimate), null);
     }
 
     public List<CounterInvoiceRow> MyInvoices(Session session, DateTime date, int branchId, bool mineOnly) => Invoices
@@ -379,7 +373,7 @@ public partial class Store(Seed data)
 
         var note = new CreditNoteMaster
         {
-            VchTypeId = 29, VchDateTime = request.VchDateTime, BranchId = branch.BranchId, WarehouseId = warehouse.Id, CustomerId = invoice.CustomerId,
+            VchDateTime = request.VchDateTime, BranchId = branch.BranchId, WarehouseId = warehouse.Id, CustomerId = invoice.CustomerId,
             SalesManId = invoice.SalesManId, SourceInvoiceId = invoice.Id, Reason = request.Reason, CurrencyId = invoice.CurrencyId,
             DocumentDiscountType = DiscountType.Amount,
         };
@@ -398,10 +392,8 @@ public partial class Store(Seed data)
         }
 
         Work(note);
-        Name(note, session);
+        Stamp(note, session, branch, 29, "CN", 1 + CreditNotes.Count(c => c.BranchId == branch.BranchId));
         note.Id = CreditNotes.Count + 1;
-        note.VchNo = 1 + CreditNotes.Count(c => c.BranchId == branch.BranchId);
-        note.FullVchNo = $"{branch.BranchCode}-CN-{note.VchNo:D5}";
         (note.BranchName, note.WarehouseName) = (branch.BranchName, warehouse.WarehouseName);
         (note.SourceInvoiceFullVchNo, note.SourceInvoiceDate) = (invoice.FullVchNo, invoice.VchDateTime);
         note.CurrencyCode = invoice.CurrencyCode;
