@@ -5,7 +5,6 @@ using System.Text.Json;
 using ObsaLia.Models;
 using ObsaLia.Models.CommonModels;
 using ObsaLia.Models.CounterModels;
-using ObsaLia.Models.EInvoicingModels;
 using ObsaLia.Models.MasterModels;
 using ObsaLia.Models.NonDBModels;
 using ObsaLia.Models.PosModels;
