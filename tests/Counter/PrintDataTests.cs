@@ -1,5 +1,4 @@
 using ObsaLia.Counter.Services;
-using ObsaLia.Counter.ViewModels;
 using ObsaLia.Models;
 using ObsaLia.Models.CounterModels;
 using ObsaLia.Models.MasterModels;
@@ -15,10 +14,7 @@ public class PrintDataTests
     {
         await using var server = await TestServer.StartAsync();
         var session = await server.SignInAsync();
-        var sale = new SalesViewModel(session);
-        sale.SetCustomer(session.CustomersById[2]);
-        foreach (var code in new[] { "1002", "1004", "6281000000011" }) sale.AddItem(session.FindExact(code)!.Value.Item, session.FindExact(code)!.Value.UnitId, 1);
-        var posted = (await session.Api.PostAsync<CounterPostResult>("api/counter/invoice", sale.BuildRequest()))!.Data!;
+        var (posted, _) = await TestServer.SellAsync(session, 2, ("1002", 1), ("1004", 1), ("6281000000011", 1));
 
         // The ZATCA check PrintService makes before printing.
         var check = await session.Api.PostAsync<CounterEInvoiceCheck>($"api/counter/invoice/{posted.Id}/einvoice");

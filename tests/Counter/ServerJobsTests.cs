@@ -12,17 +12,6 @@ namespace ObsaLia.Tests.Counter;
 /// <summary>The counter's server-bound jobs, through ApiClient and CounterSession with the URLs and types the windows use.</summary>
 public class ServerJobsTests
 {
-    /// <summary>Rings up and posts a sale as MainWindow does.</summary>
-    private static async Task<(CounterPostResult Posted, SalesViewModel Sale)> SellAsync(CounterSession session, int customerId, params (string Code, decimal Qty)[] lines)
-    {
-        var sale = new SalesViewModel(session);
-        sale.SetCustomer(session.CustomersById[customerId]);
-        foreach (var (code, qty) in lines) sale.AddItem(session.FindExact(code)!.Value.Item, session.FindExact(code)!.Value.UnitId, qty);
-        var posted = await session.Api.PostAsync<CounterPostResult>("api/counter/invoice", sale.BuildRequest());
-        Assert.True(posted!.Success, posted.Message);
-        return (posted.Data!, sale);
-    }
-
     [Fact]
     public async Task Sign_in_refuses_a_wrong_password_and_empty_fields_with_the_servers_message()
     {
@@ -87,7 +76,7 @@ public class ServerJobsTests
     {
         await using var server = await TestServer.StartAsync();
         var session = await server.SignInAsync();
-        var (posted, sale) = await SellAsync(session, 1, ("6281000000028", 2), ("1001", 3));
+        var (posted, sale) = await TestServer.SellAsync(session, 1, ("6281000000028", 2), ("1001", 3));
 
         Assert.Equal(("RUH-INV-00001", 1, 42m), (posted.FullVchNo, posted.VchNo, posted.TotalAmountWithTax));
         var again = await session.Api.PostAsync<CounterPostResult>("api/counter/invoice", sale.BuildRequest());
@@ -95,7 +84,7 @@ public class ServerJobsTests
 
         Assert.Null(await session.RefreshStockAsync());
         Assert.Equal(240m - 27m, session.OnHand(1));
-        var (next, _) = await SellAsync(session, 1, ("1001", 1));
+        var (next, _) = await TestServer.SellAsync(session, 1, ("1001", 1));
         Assert.Equal("RUH-INV-00002", next.FullVchNo);
     }
 
@@ -135,9 +124,9 @@ public class ServerJobsTests
     {
         await using var server = await TestServer.StartAsync();
         var session = await server.SignInAsync();
-        await SellAsync(session, 2, ("1001", 1));
-        await SellAsync(session, 3, ("1001", 2));
-        await SellAsync(session, 2, ("6281000000028", 1));
+        await TestServer.SellAsync(session, 2, ("1001", 1));
+        await TestServer.SellAsync(session, 3, ("1001", 2));
+        await TestServer.SellAsync(session, 2, ("6281000000028", 1));
 
         var history = (await session.Api.GetAsync<ItemSalesHistory>("api/counter/item-history?itemId=1&customerId=2&limit=20"))!.Data!;
         Assert.Equal(["RUH-INV-00003", "RUH-INV-00001"], history.SameCustomer.Select(r => r.FullVchNo));
@@ -154,8 +143,8 @@ public class ServerJobsTests
         await using var server = await TestServer.StartAsync();
         var sara = await server.SignInAsync();
         var omar = await server.SignInAsync("omar@alwaha.test", "counter-2");
-        await SellAsync(sara, 1, ("1001", 1));
-        await SellAsync(omar, 2, ("1002", 1));
+        await TestServer.SellAsync(sara, 1, ("1001", 1));
+        await TestServer.SellAsync(omar, 2, ("1002", 1));
 
         var all = (await sara.Api.GetAsync<List<CounterInvoiceRow>>($"api/counter/my-invoices?date={DateTime.Today:yyyy-MM-dd}&branchId=1&mineOnly=false"))!.Data!;
         var mine = (await sara.Api.GetAsync<List<CounterInvoiceRow>>($"api/counter/my-invoices?date={DateTime.Today:yyyy-MM-dd}&branchId=1&mineOnly=true"))!.Data!;
@@ -171,7 +160,7 @@ public class ServerJobsTests
     {
         await using var server = await TestServer.StartAsync();
         var session = await server.SignInAsync();
-        var (posted, _) = await SellAsync(session, 2, ("6281000000028", 2), ("1002", 1));
+        var (posted, _) = await TestServer.SellAsync(session, 2, ("6281000000028", 2), ("1002", 1));
         await session.Api.PostAsync<CounterEInvoiceCheck>($"api/counter/invoice/{posted.Id}/einvoice");
         var qr = (await session.Api.GetAsync<CounterPrintData>($"api/counter/invoice/{posted.Id}/print-data"))!.Data!.Invoice.EInvoice!.QrCode;
 
@@ -211,7 +200,7 @@ public class ServerJobsTests
     {
         await using var server = await TestServer.StartAsync();
         var session = await server.SignInAsync();
-        var (cash, _) = await SellAsync(session, 1, ("1002", 1), ("1004", 1));
+        var (cash, _) = await TestServer.SellAsync(session, 1, ("1002", 1), ("1004", 1));
         var credit = new SalesViewModel(session);
         credit.SetCustomer(session.CustomersById[2]);
         credit.IsCredit = true;

@@ -5,6 +5,8 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.Extensions.DependencyInjection;
 using ObsaLia.Counter.Services;
+using ObsaLia.Counter.ViewModels;
+using ObsaLia.Models.CounterModels;
 using ObsaLia.Models.NonDBModels;
 using server::ObsaLia.Server;
 
@@ -36,6 +38,17 @@ public sealed class TestServer : IAsyncDisposable
         var session = new CounterSession(new ClientSettings { ApiBaseUrl = api.BaseUrl, CompanyId = 1, BranchId = 1, WarehouseId = 1, WalkInCustomerId = 1 }, api, login.Data!);
         if (loadData) Assert.Null(await session.LoadMasterDataAsync());
         return session;
+    }
+
+    /// <summary>Rings up and posts a sale as MainWindow does.</summary>
+    public static async Task<(CounterPostResult Posted, SalesViewModel Sale)> SellAsync(CounterSession session, int customerId, params (string Code, decimal Qty)[] lines)
+    {
+        var sale = new SalesViewModel(session);
+        sale.SetCustomer(session.CustomersById[customerId]);
+        foreach (var (code, qty) in lines) sale.AddItem(session.FindExact(code)!.Value.Item, session.FindExact(code)!.Value.UnitId, qty);
+        var posted = await session.Api.PostAsync<CounterPostResult>("api/counter/invoice", sale.BuildRequest());
+        Assert.True(posted!.Success, posted.Message);
+        return (posted.Data!, sale);
     }
 
     public async ValueTask DisposeAsync() => await _app.DisposeAsync();
