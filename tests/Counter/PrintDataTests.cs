@@ -49,4 +49,17 @@ public class PrintDataTests
 
         Assert.Equal(expected, InvoiceDataSet.Build(data, session).Tables["Invoice"]!.Rows[0]["InvoiceType"]);
     }
+
+    [Fact]
+    public void The_built_in_receipt_reads_only_tables_and_columns_the_data_set_has()
+    {
+        var report = System.Xml.Linq.XDocument.Load(RdlcPrinter.BuiltInReportPath);
+        var data = InvoiceDataSet.CreateEmpty();
+
+        var dataSets = report.Descendants().Where(e => e.Name.LocalName == "DataSet").ToList();
+        Assert.Equal(["Company", "Invoice", "Lines", "Taxes"], dataSets.Select(d => (string)d.Attribute("Name")!));
+        foreach (var dataSet in dataSets)
+            Assert.All(dataSet.Descendants().Where(e => e.Name.LocalName == "DataField"),
+                field => Assert.NotNull(data.Tables[(string)dataSet.Attribute("Name")!]!.Columns[field.Value]));
+    }
 }
