@@ -739,6 +739,7 @@ public partial class MainWindow : Window
 
     private void Leave(string? message)
     {
+        if (_leaving) return; // sign-out and expiry can both arrive here; one sign-in window only
         _leaving = true;
         // Unsubscribed so later expiries do not reach this closed window.
         _session.Api.SessionExpired -= OnSessionExpired;
