@@ -1,5 +1,5 @@
 // Part of the back-office server stand-in (see Program.cs): the e-invoice QR code, the print data
-// and a plain HTML receipt of each document.
+// (its text, and a PNG of it drawn with QRCoder) and a plain HTML receipt of each document.
 using System.Globalization;
 using System.Net;
 using System.Text;
@@ -8,6 +8,7 @@ using ObsaLia.Models.CounterModels;
 using ObsaLia.Models.EInvoicingModels;
 using ObsaLia.Models.TransModels;
 using ObsaLia.Models.TransModels.SalesModels;
+using QRCoder;
 
 namespace ObsaLia.Server;
 
@@ -98,6 +99,8 @@ public partial class Store
                 return (null, $"The {kind} is not found.");
         }
         data.Invoice.Client = Customer(data.Invoice.CustomerId);
+        if (data.Invoice.EInvoice?.QrCode is { Length: > 0 } qr)
+            data.QrImageBase64 = Convert.ToBase64String(PngByteQRCodeHelper.GetQRCode(qr, QRCodeGenerator.ECCLevel.M, 4));
         return (data, null);
     }
 
@@ -127,7 +130,7 @@ public partial class Store
         foreach (var (label, value) in new[] { ("Discount", doc.TotalDiscountAmount), ("Taxable", doc.TotalTaxableAmount), ("VAT", doc.TotalTaxAmount), ("Round off", doc.RoundOffAmount) })
             if (value != 0 || label is "Taxable" or "VAT") html.Append("<tr><td>").Append(label).Append("</td><td class=\"n\">").Append(M(value)).Append("</td></tr>");
         html.Append("<tr class=\"t\"><td>Total ").Append(E(doc.CurrencyCode)).Append("</td><td class=\"n\">").Append(M(doc.TotalAmountWithTax)).Append("</td></tr></table>");
-        if (doc.EInvoice?.QrCode is { Length: > 0 } qr) html.Append("<p style=\"word-break:break-all;font-size:8px\">").Append(E(qr)).Append("</p>");
+        if (!string.IsNullOrEmpty(data.QrImageBase64)) html.Append("<p><img alt=\"QR code\" width=\"120\" src=\"data:image/png;base64,").Append(data.QrImageBase64).Append("\"></p>");
         return (html.Append("</body></html>").ToString(), null);
     }
 }

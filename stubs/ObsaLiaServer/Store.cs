@@ -186,10 +186,10 @@ public partial class Store(Seed data)
 
     /// <summary>
     /// Works out a document's lines and totals from its quantities, rates, line discounts and taxes
-    /// with the counter's own engine, the company's decimals and, when the company rounds, a total
-    /// rounded to a whole number.
+    /// with the counter's own engine, the company's decimals and, when the company rounds and the
+    /// document is not a part of another one, a total rounded to a whole number.
     /// </summary>
-    private void Work<TDetail>(ICustomerItemTransactionMaster<TDetail> doc) where TDetail : IItemLine
+    private void Work<TDetail>(ICustomerItemTransactionMaster<TDetail> doc, bool roundToWhole = true) where TDetail : IItemLine
     {
         var p = Data.Preference;
         var lines = doc.Details.Select(d => new TransactionItemLine
@@ -200,7 +200,7 @@ public partial class Store(Seed data)
             doc.DocumentDiscountValue, p.QtyDecimalPlaces, p.RateDecimalPlaces, p.AmountDecimalPlaces, roundOff);
         var totals = Run(0);
         var raw = totals.TotalTaxableAmount + totals.TotalTaxAmount;
-        if (p.EnableRoundOff && p.RoundOffMode == RoundOffMode.AutoFill && raw > 0 && raw != Math.Round(raw))
+        if (roundToWhole && p.EnableRoundOff && p.RoundOffMode == RoundOffMode.AutoFill && raw > 0 && raw != Math.Round(raw))
             totals = Run(Math.Round(Math.Round(raw, 0, MidpointRounding.AwayFromZero) - raw, 2, MidpointRounding.AwayFromZero));
 
         for (var i = 0; i < lines.Count; i++)
@@ -390,7 +390,16 @@ public partial class Store(Seed data)
             });
         }
 
-        Work(note);
+        // A credit note is a part of its invoice, so it is not rounded on its own: it never takes back
+        // more than is left of the invoice, and the one that takes the rest takes exactly what is left.
+        Work(note, roundToWhole: false);
+        var earlier = CreditNotes.Where(c => c.SourceInvoiceId == invoice.Id).ToList();
+        var takesAll = invoice.Details.All(d => d.Qty - Returned(d.Id) - note.Details.Where(n => n.SourceInvoiceDetailId == d.Id).Sum(n => n.Qty) <= 0);
+        var (leftTotal, leftTax) = (invoice.TotalAmountWithTax - earlier.Sum(c => c.TotalAmountWithTax), invoice.TotalTaxAmount - earlier.Sum(c => c.TotalTaxAmount));
+        if (takesAll) note.TotalTaxableAmount = invoice.TotalTaxableAmount - earlier.Sum(c => c.TotalTaxableAmount);
+        note.TotalTaxAmount = takesAll ? leftTax : Math.Min(note.TotalTaxAmount, leftTax);
+        note.TotalAmountWithTax = takesAll ? leftTotal : Math.Min(note.TotalAmountWithTax, leftTotal);
+        note.RoundOffAmount = note.TotalAmountWithTax - note.TotalTaxableAmount - note.TotalTaxAmount;
         Stamp(note, session, branch, 29, "CN", 1 + CreditNotes.Count(c => c.BranchId == branch.BranchId));
         note.Id = CreditNotes.Count + 1;
         (note.BranchName, note.WarehouseName) = (branch.BranchName, warehouse.WarehouseName);

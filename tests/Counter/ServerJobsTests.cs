@@ -175,7 +175,7 @@ public class ServerJobsTests
         };
         var done = (await session.Api.PostAsync<CounterReturnResult>("api/counter/return", request))!.Data!;
 
-        Assert.Equal(("RUH-CN-00001", 17m, true, "RUH-RF-00001"), (done.FullVchNo, done.TotalAmountWithTax, done.Refunded, done.RefundFullVchNo));
+        Assert.Equal(("RUH-CN-00001", 17.25m, true, "RUH-RF-00001"), (done.FullVchNo, done.TotalAmountWithTax, done.Refunded, done.RefundFullVchNo));
         Assert.True((await session.Api.PostAsync<CounterReturnResult>("api/counter/return", request))!.Data!.IsDuplicate);
         Assert.Null(await session.RefreshStockAsync());
         Assert.Equal(240m - 24m + 12m, session.OnHand(1));
@@ -192,7 +192,7 @@ public class ServerJobsTests
         var onAccount = (await session.Api.PostAsync<CounterReturnResult>("api/counter/return", request))!.Data!;
         Assert.Equal((false, (string?)null), (onAccount.Refunded, onAccount.RefundFullVchNo));
         var balances = (await session.Api.PostAsync<List<PartyBalanceRow>>("api/counter/report/customer-balances", new CounterReportRequest { BranchId = 1 }))!.Data!;
-        Assert.Equal(17m, Assert.Single(balances).AvailableCredits);
+        Assert.Equal(17.25m, Assert.Single(balances).AvailableCredits);
     }
 
     [Fact]

@@ -38,6 +38,7 @@ public class ClientImportRow
     public string? OpeningBalanceBranchName { get; set; }   // raw text — matched to an id later
     public DateTime? OpeningBalanceDate { get; set; }
     public decimal? OpeningBalanceAmount { get; set; }
+    public decimal? OpeningBalanceExchangeRate { get; set; }
     public string? Note { get; set; }
 
     /// <summary>Set when the row matched an existing client → update instead of insert.</summary>
