@@ -376,11 +376,13 @@ public partial class Store(Seed data)
             SalesManId = invoice.SalesManId, SourceInvoiceId = invoice.Id, Reason = request.Reason, CurrencyId = invoice.CurrencyId,
             DocumentDiscountType = DiscountType.Amount,
         };
+        // What is still to come back of an invoice line, after earlier notes and this one's picks so far.
+        decimal Left(InvoiceDetail line) => line.Qty - Returned(line.Id) - note.Details.Where(d => d.SourceInvoiceDetailId == line.Id).Sum(d => d.Qty);
         foreach (var pick in request.Lines)
         {
             var line = invoice.Details.FirstOrDefault(d => d.Id == pick.InvoiceDetailId);
             if (line is null) return (null, "A picked line is not on this invoice.");
-            var left = line.Qty - Returned(line.Id) - note.Details.Where(d => d.SourceInvoiceDetailId == line.Id).Sum(d => d.Qty);
+            var left = Left(line);
             if (pick.Qty <= 0 || pick.Qty > left) return (null, $"Only {left:0.###} of {line.ItemName} can still be returned.");
             note.Details.Add(new CreditNoteDetail
             {
@@ -394,7 +396,7 @@ public partial class Store(Seed data)
         // more than is left of the invoice, and the one that takes the rest takes exactly what is left.
         Work(note, roundToWhole: false);
         var earlier = CreditNotes.Where(c => c.SourceInvoiceId == invoice.Id).ToList();
-        var takesAll = invoice.Details.All(d => d.Qty - Returned(d.Id) - note.Details.Where(n => n.SourceInvoiceDetailId == d.Id).Sum(n => n.Qty) <= 0);
+        var takesAll = invoice.Details.All(d => Left(d) <= 0);
         var (leftTotal, leftTax) = (invoice.TotalAmountWithTax - earlier.Sum(c => c.TotalAmountWithTax), invoice.TotalTaxAmount - earlier.Sum(c => c.TotalTaxAmount));
         if (takesAll) note.TotalTaxableAmount = invoice.TotalTaxableAmount - earlier.Sum(c => c.TotalTaxableAmount);
         note.TotalTaxAmount = takesAll ? leftTax : Math.Min(note.TotalTaxAmount, leftTax);
