@@ -15,11 +15,18 @@ namespace Microsoft.Reporting.NETCore;
 /// <summary>Hands the renderer a new stream for each page it renders.</summary>
 public delegate Stream CreateStreamCallback(string name, string extension, Encoding? encoding, string mimeType, bool willSeek);
 
-public class LocalReport
+public class LocalReport : IDisposable
 {
     private XDocument? _definition;
 
     public List<ReportDataSource> DataSources { get; } = [];
+
+    /// <summary>Lets go of the definition and the bound data.</summary>
+    public void Dispose()
+    {
+        _definition = null;
+        DataSources.Clear();
+    }
 
     public void LoadReportDefinition(Stream definition) => _definition = XDocument.Load(definition);
 

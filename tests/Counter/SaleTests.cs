@@ -53,6 +53,13 @@ public class SaleTests
         Assert.Equal(36m, carton.BaseQty);
         Assert.Equal(51.75m, carton.Total);
 
+        // A discount the cashier typed stays when the customer's price list brings its own.
+        var own = new SalesViewModel(session);
+        var typed = Scan(session, own, "6281000000028");
+        typed.Discount = 5;
+        own.SetCustomer(session.CustomersById[2]);
+        Assert.Equal((16m, 5m), (typed.Rate, typed.Discount));
+
         // Two weighed packs of the same item stay two lines, as MainWindow adds a weight label.
         var cheese = session.FindScaleItem("40123")!;
         var first = sale.AddItem(cheese, cheese.BaseUnitId, 1.25m, merge: false);

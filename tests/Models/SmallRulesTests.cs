@@ -89,5 +89,6 @@ public class SmallRulesTests
         Assert.Equal(["Amount"], OpeningBalanceImportFields.GetFields().Where(f => f.IsRequired).Select(f => f.Key));
         Assert.Equal(["Code", "Date"], AttendanceImportFields.Of(AttendanceImportLayout.Days).Where(f => f.IsRequired).Select(f => f.Key));
         Assert.Equal(["Code"], AttendanceImportFields.Of(AttendanceImportLayout.Punches).Where(f => f.IsRequired).Select(f => f.Key));
+        Assert.All(ClientImportFields.GetFields(), f => Assert.NotNull(typeof(ClientImportRow).GetProperty(f.Key)));
     }
 }

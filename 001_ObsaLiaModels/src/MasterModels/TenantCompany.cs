@@ -48,7 +48,7 @@ namespace ObsaLia.Models.MasterModels
         // ── Derived address ───────────────────────────────────────────────────────
         // Used by printing services that pass address as a single string
         public string CompanyAddress => string.Join(", ", new[] {
-            BuildingNo, StreetName, District, PostalCode, country?.Name
+            BuildingNo, StreetName, District, CityName, PostalCode, country?.Name
         }.Where(s => !string.IsNullOrWhiteSpace(s)));
 
         // Tax number = VAT registration number

@@ -180,8 +180,10 @@ public static class MemorizedSchedule
         // Values below 1 read as 1; unlike the scheduler, there is no upper clamp here.
         int n = Math.Max(1, t.IntervalCount);
         bool single = n == 1;
-        // Null or 31 and over is shown as the last day, matching the month-end clamp in OnDay.
-        string onEom = t.DayOfMonth is null or >= 31 ? tr("the last day", Array.Empty<object>()) : tr("day {0}", new object[] { t.DayOfMonth! });
+        // No day set reads as the start date's day, as the scheduler uses it; 31 and over is shown
+        // as the last day, matching the month-end clamp in OnDay.
+        int? day = t.DayOfMonth ?? t.StartDate?.Day;
+        string onEom = day is null or >= 31 ? tr("the last day", Array.Empty<object>()) : tr("day {0}", new object[] { day! });
 
         string s = t.Frequency switch
         {
@@ -189,7 +191,7 @@ public static class MemorizedSchedule
             MemorizedFrequency.Weekly => tr(single ? "Every week on {1}" : "Every {0} weeks on {1}", new object[]
             {
                 n,
-                tr(((DayOfWeek)Math.Clamp(t.DayOfWeek ?? 0, 0, 6)).ToString(), Array.Empty<object>()),
+                tr(((DayOfWeek)Math.Clamp(t.DayOfWeek ?? (int)(t.StartDate?.DayOfWeek ?? 0), 0, 6)).ToString(), Array.Empty<object>()),
             }),
             MemorizedFrequency.Monthly => tr(single ? "Every month on {1}" : "Every {0} months on {1}", new object[] { n, onEom }),
             MemorizedFrequency.Quarterly => tr(single ? "Every quarter on {1}" : "Every {0} quarters on {1}", new object[] { n, onEom }),

@@ -79,7 +79,7 @@ public static class RdlcPrinter
     /// <summary>Renders to print pages and preview pages alike (the latter only when asked).</summary>
     public static RenderedReport Render(System.Data.DataSet data, CounterPrinter printer, bool withPreview)
     {
-        var report = CreateReport(data, printer.RdlcReportPath);
+        using var report = CreateReport(data, printer.RdlcReportPath);
 
         var pageSize = report.GetDefaultPageSettings();
 

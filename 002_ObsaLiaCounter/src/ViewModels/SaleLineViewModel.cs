@@ -165,7 +165,10 @@ public class SaleLineViewModel : ObservableObject
         var resolved = ItemPriceResolver.Resolve(Item, Line.UnitId, _priceListId);
         Line.Rate = resolved.Rate;
         // Only a discount that came from the list is cleared. A cashier's own discount has
-        // PriceListDiscountPerUnit at 0, so it survives a unit or price-list change.
+        // PriceListDiscountPerUnit at 0, so it survives a unit or price-list change, and no list
+        // discount is put over it.
+        if (Line.PriceListDiscountPerUnit == 0 && Line.LineDiscountAmount > 0)
+            return;
         if (Line.PriceListDiscountPerUnit > 0)
             Line.LineDiscountAmount = 0;            // drop the previous list discount
         Line.PriceListDiscountPerUnit = resolved.DiscountPerUnit;

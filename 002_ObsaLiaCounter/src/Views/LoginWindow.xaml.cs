@@ -174,9 +174,9 @@ public partial class LoginWindow : Window
         ShowStatus(message ?? "", isError: message is not null);
         if (message is null) PinStatusText.Visibility = Visibility.Collapsed;
         // With one user, preselecting saves a tap; SelectionChanged then clears and focuses the
-        // PIN box.
+        // PIN box. Otherwise the list takes the focus.
         if (response.Data.Users.Count == 1) UsersList.SelectedIndex = 0;
-        UsersList.Focus();
+        else UsersList.Focus();
     }
 
     private async void PinRetry_Click(object sender, RoutedEventArgs e) => await ShowPinAsync();

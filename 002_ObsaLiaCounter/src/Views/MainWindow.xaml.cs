@@ -241,6 +241,13 @@ public partial class MainWindow : Window
 
     private void OpenItemSearch(string text, decimal qty = 1)
     {
+        // The F2 shortcut still fires while a post or estimate has the window disabled; a line
+        // added then would not be in the request.
+        if (!IsEnabled)
+        {
+            return;
+        }
+
         // The F2 and button paths pass the raw scan text, so the quantity prefix is parsed here as
         // well.
         var star = text.IndexOf('*');
@@ -268,7 +275,7 @@ public partial class MainWindow : Window
         SetStatus(line.IsShort && !_session.Preference.AllowNegativeStock
             ? $"Not enough stock of {line.ItemName}: {line.OnHand:0.##} in hand."
             : $"{line.ItemName} × {line.Qty:0.###}",
-            line.IsShort);
+            line.IsShort && !_session.Preference.AllowNegativeStock);
     }
 
     private void ShowItemInfo(ItemInfoWindow.Page page)
@@ -568,6 +575,13 @@ public partial class MainWindow : Window
 
     private void ConfirmNewSale()
     {
+        // Ctrl+N still fires while a post or estimate has the window disabled; the sale in flight
+        // must stay until it is done.
+        if (!IsEnabled)
+        {
+            return;
+        }
+
         if (_sale.HasLines && MessageBox.Show(this, "Clear the current sale?", "Fiscal Counter",
                 MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
         {

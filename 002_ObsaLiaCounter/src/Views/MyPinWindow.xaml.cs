@@ -43,8 +43,8 @@ public partial class MyPinWindow : Window
             ShowError("Enter your account password.");
             return;
         }
-        // Only the length is checked here; digits-only rests on the typing filter above.
-        if (PinBox.Password.Length != 4)
+        // Digits are checked again here, since pasted text and spaces pass the typing filter above.
+        if (PinBox.Password.Length != 4 || !PinBox.Password.All(char.IsAsciiDigit))
         {
             ShowError("The PIN must be exactly 4 digits.");
             return;

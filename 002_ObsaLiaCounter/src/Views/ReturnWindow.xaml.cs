@@ -36,7 +36,7 @@ public partial class ReturnWindow : Window
         RefundNowBox.IsChecked = true;
 
         InputBindings.Add(new KeyBinding(new RelayCommand(async () => await PostAsync()), Key.F12, ModifierKeys.None));
-        InputBindings.Add(new KeyBinding(new RelayCommand(Close), Key.Escape, ModifierKeys.None));
+        InputBindings.Add(new KeyBinding(new RelayCommand(Close, () => !_busy), Key.Escape, ModifierKeys.None));
 
         Loaded += async (_, _) =>
         {

@@ -74,8 +74,10 @@ namespace ObsaLia.Counter.Views
                 ? Settings.BranchId
                 : (allowed.FirstOrDefault(b => b.IsDefault) ?? allowed.FirstOrDefault())?.BranchId;
             // Setting the branch already ran Branch_Changed, which picked the default warehouse.
-            // This then puts the saved warehouse over it, but only for the same company.
-            if (SameCompany) WarehouseBox.SelectedValue = Settings.WarehouseId;
+            // This then puts the saved warehouse over it, but only for the same company and only
+            // when it is in the chosen branch's list.
+            if (SameCompany && WarehouseBox.Items.OfType<AllowedWarehouseAccess>().Any(w => w.Id == Settings.WarehouseId))
+                WarehouseBox.SelectedValue = Settings.WarehouseId;
 
             PayModeBox.ItemsSource = _session.PayModes;
             // For another company the saved id means nothing, so the first cash pay mode is
