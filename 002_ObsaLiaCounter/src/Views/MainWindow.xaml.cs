@@ -272,10 +272,11 @@ public partial class MainWindow : Window
         var line = _sale.AddItem(item, unitId, qty, merge);
         LinesGrid.SelectedItem = line;
         LinesGrid.ScrollIntoView(line);
-        SetStatus(line.IsShort && !_session.Preference.AllowNegativeStock
+        var shortStock = line.IsShort && !_session.Preference.AllowNegativeStock;
+        SetStatus(shortStock
             ? $"Not enough stock of {line.ItemName}: {line.OnHand:0.##} in hand."
             : $"{line.ItemName} × {line.Qty:0.###}",
-            line.IsShort && !_session.Preference.AllowNegativeStock);
+            shortStock);
     }
 
     private void ShowItemInfo(ItemInfoWindow.Page page)
